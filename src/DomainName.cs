@@ -20,7 +20,7 @@ public class DomainName
     /// <summary>
     /// Reads a domain name from its dotted text; the trailing dot is optional
     /// </summary>
-    public static DomainName Parse(string name) => new(name.TrimEnd('.').Split('.', StringSplitOptions.RemoveEmptyEntries));
+    public static DomainName Parse(string name) => new(name.Split('.', StringSplitOptions.RemoveEmptyEntries));
 
     internal int MaximumRecordDataLength => Labels.Sum(label => label.Length + 1);
 
