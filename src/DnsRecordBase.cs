@@ -1,6 +1,4 @@
-using System;
 using System.Buffers.Binary;
-using System.Collections.Generic;
 
 namespace ARSoft.Tools.Net.Dns;
 
@@ -31,9 +29,6 @@ public abstract class DnsRecordBase
 
     internal DnsRecordBase() { }
 
-    /// <summary>
-    /// Creates a record with its owner, type, class and time to live
-    /// </summary>
     protected DnsRecordBase(DomainName name, RecordType recordType, RecordClass recordClass, int timeToLive)
     {
         Name = name;

@@ -1,6 +1,3 @@
-using System;
-using System.Linq;
-
 namespace ARSoft.Tools.Net.Dns;
 
 /// <summary>
