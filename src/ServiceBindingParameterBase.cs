@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace ARSoft.Tools.Net.Dns;
 
 /// <summary>
@@ -28,6 +30,13 @@ public class ServiceBindingParameterBase
     {
         string value = string.Concat(Value.Select(b => b < 0x20 || b > 0x7e || b == '"' || b == '\\' ? $"\\{b:D3}" : ((char)b).ToString()));
         return $"key{Key}=\"{value}\"";
+    }
+
+    internal static ServiceBindingParameterBase Parse(string parameter)
+    {
+        string[] parts = parameter.Split('=', 2);
+        string value = Regex.Replace(parts[1].Trim('"'), @"\\\d{3}", match => ((char)byte.Parse(match.Value[1..])).ToString());
+        return new(ushort.Parse(parts[0][3..]), [.. value.Select(c => (byte)c)]);
     }
 
     internal static List<ServiceBindingParameterBase> ParseAll(byte[] resultData, int startPosition, int length)

@@ -64,15 +64,14 @@ public class SvcbRecord : DnsRecordBase
 
     internal override void ParseRecordData(DomainName origin, string[] stringRepresentation)
     {
-        // Zone text needs at least a priority and a target name; anything past the second token is
-        // not read here, so the record always ends up with an empty parameter list.
+        // Zone text needs at least a priority and a target name; the parameters follow them.
         if (stringRepresentation.Length < 2)
             throw new FormatException();
 
         SvcPriority = ushort.Parse(stringRepresentation[0]);
         TargetName = ParseDomainName(origin, stringRepresentation[1]);
 
-        Parameters = new List<ServiceBindingParameterBase>();
+        Parameters = [.. stringRepresentation[2..].Select(ServiceBindingParameterBase.Parse)];
     }
 
 

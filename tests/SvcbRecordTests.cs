@@ -21,7 +21,7 @@ public class SvcbRecordTests
         var record = (SvcbRecord)DnsRecordBase.Parse(Origin, "_dns 3600 IN svcb 0 @");
         Assert.Equal("_dns.example.com. 3600 IN SVCB 0 example.com.", record.ToString());
         Assert.Equal("0 example.com.", record.ToDisplayString());
-        Assert.Equal("a.example.net. 1 IN SVCB 1 b.example.com.", DnsRecordBase.Parse(Origin, "a.example.net. 1 IN SVCB 1 b").ToString());
+        Assert.Equal("a.example.net. 1 IN SVCB 1 b.example.com. key1=\"h2\\034\"", DnsRecordBase.Parse(Origin, "a.example.net. 1 IN SVCB 1 b key1=\"h2\\034\"").ToString());
     }
 
     [Theory]
