@@ -97,12 +97,12 @@ public class SvcbRecord : DnsRecordBase
  
     internal override string RecordDataToString()
     {
-        var parameters = SvcPriority.ToString() + " " + TargetName?.ToString();
+        var recordData = SvcPriority.ToString() + " " + TargetName?.ToString();
         if (Parameters is not null && Parameters.Count > 0)
         {
-            parameters += " " + string.Join(" ", Parameters.Select((p) => p.ParameterToString()));
+            recordData += " " + string.Join(" ", Parameters.Select((p) => p.ParameterToString()));
         }
-        return parameters;
+        return recordData;
     }
 
     /// <summary>
